@@ -64,6 +64,11 @@ public class SelectManager : MonoBehaviour
 
     public void DisplayLevelSelect()
     {
+        // 全レベルのボタン有効化
+        for (int i = 0; i < SelectManager.MAX_LEVEL; i++)
+        {
+            buttonLevelSelect[i].GetComponent<Image>().sprite = buttonEnable;
+        }
     }
 
 
@@ -104,6 +109,7 @@ public class SelectManager : MonoBehaviour
     }
     public void ShowLevelSelect()
     {
+        DisplayLevelSelect();
     }
     
     public void ShowStageSelect()

@@ -74,11 +74,23 @@ public class SelectManagerTests
         Assert.Equal(23, PlayerPrefs.GetInt("iStage", 0));
     }
 
+    static void AssertLevelSelectAllOn(SelectManager m)
+    {
+        Assert.Equal(new[] { false, true, false }, Canvases(m));
+        Assert.All(m.buttonLevelSelect, button => Assert.Same(m.buttonEnable, button.GetComponent<Image>().sprite));
+    }
+
+    [Fact]
+    public void ButtonStartShowsTheLevelSelectWithEveryLevelOn()
+    {
+        AssertLevelSelectAllOn(Pressed(Program.Load(), "ButtonStart"));
+    }
+
     [Fact]
     public void BackGoesToTheLevelSelectThenToTheTitle()
     {
-        SelectManager m = Pressed(Program.Load(), "ButtonLevelSelect:1", "ButtonBack2");
-        Assert.Equal(new[] { false, true, false }, Canvases(m));
+        SelectManager m = Pressed(Program.Load(), "ButtonLevelSelect:3", "ButtonBack2");
+        AssertLevelSelectAllOn(m);
         Pressed(m, "ButtonBack1");
         Assert.Equal(new[] { true, false, false }, Canvases(m));
     }
