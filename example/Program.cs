@@ -36,7 +36,8 @@ public static class Program
         typeof(SelectManager).GetMethod(parts[0]).Invoke(manager, parts.Length > 1 ? new object[] { int.Parse(parts[1]) } : null);
     }
 
-    static string On(SelectManager manager, GameObject button) =>
+    // on where the button's Image shows buttonEnable, else off.
+    public static string On(SelectManager manager, GameObject button) =>
         button.GetComponent<Image>().sprite == manager.buttonEnable ? "on" : "off";
 
     static string Screen(SelectManager m) =>

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Program;
 
 // Built through the start's Load and pressed through its Press, as the program joins them.
 public class SelectManagerTests
@@ -16,8 +17,6 @@ public class SelectManagerTests
         new[] { m.canvasTitle.activeSelf, m.canvasLevelSelect.activeSelf, m.canvasStageSelect.activeSelf };
 
     static string Text(GameObject text) => text.GetComponent<Text>().text;
-
-    static bool On(SelectManager m, GameObject button) => button.GetComponent<Image>().sprite == m.buttonEnable;
 
     [Fact]
     public void StartShowsOnlyTheTitleAndResetsTheSavedChoice()
@@ -40,7 +39,7 @@ public class SelectManagerTests
         Assert.Equal("1", Text(m.textStageSelect[0]));
         Assert.Equal("★★★", Text(m.textStageClear[0]));
         Assert.Equal("", Text(m.textStageClear[1]));
-        Assert.Equal(new[] { true, true, false }, new[] { On(m, m.buttonStageSelect[0]), On(m, m.buttonStageSelect[1]), On(m, m.buttonStageSelect[2]) });
+        Assert.Equal(new[] { "on", "on", "off" }, new[] { On(m, m.buttonStageSelect[0]), On(m, m.buttonStageSelect[1]), On(m, m.buttonStageSelect[2]) });
     }
 
     [Fact]
@@ -51,10 +50,10 @@ public class SelectManagerTests
         Assert.Equal(2, m.iPage);
         Assert.Equal("21", Text(m.textStageSelect[0]));
         Assert.Equal("40", Text(m.textStageSelect[19]));
-        Assert.True(On(m, m.buttonStageSelect[0]));
+        Assert.Equal("on", On(m, m.buttonStageSelect[0]));
         PlayerPrefs.SetInt("CLEAR_05_020", 0);
         Pressed(m, "ButtonPrevStages", "ButtonNextStage");
-        Assert.False(On(m, m.buttonStageSelect[0]));
+        Assert.Equal("off", On(m, m.buttonStageSelect[0]));
         Pressed(m, "ButtonNextStage", "ButtonNextStage", "ButtonNextStage", "ButtonNextStage");
         Assert.Equal("100", Text(m.textStageSelect[19]));
     }
@@ -77,7 +76,7 @@ public class SelectManagerTests
     static void AssertLevelSelectAllOn(SelectManager m)
     {
         Assert.Equal(new[] { false, true, false }, Canvases(m));
-        Assert.All(m.buttonLevelSelect, button => Assert.True(On(m, button)));
+        Assert.All(m.buttonLevelSelect, button => Assert.Equal("on", On(m, button)));
     }
 
     [Fact]
