@@ -120,12 +120,12 @@ public class SelectManager : MonoBehaviour
         // １面～２０面のボタン有効化
         // クリア済みは、$"★"をタイトルに反映
         
-        for (int iStage = 0; iStage < SelectManager.STAGE_PERPAGE; iStage++)
+        for (int iButton = 0; iButton < SelectManager.STAGE_PERPAGE; iButton++)
         {
-            iNowStage = ((iPage - 1) * STAGE_PERPAGE) + iStage + 1;
+            iNowStage = ((iPage - 1) * STAGE_PERPAGE) + iButton + 1;
 
             // ステージ数を表示
-            textStageSelect[iStage].GetComponent<Text>().text = (((iPage-1) * STAGE_PERPAGE) + iStage + 1).ToString();
+            textStageSelect[iButton].GetComponent<Text>().text = (((iPage-1) * STAGE_PERPAGE) + iButton + 1).ToString();
             string temp = ("CLEAR_" +iLevel.ToString("D2") + "_" + iNowStage.ToString("D3"));
 
             Debug.Log("String:"+ temp);
@@ -138,24 +138,24 @@ public class SelectManager : MonoBehaviour
             iStageClear = PlayerPrefs.GetInt("CLEAR_" + iLevel.ToString("D2") + "_" + iNowStage.ToString("D3"),0);
             if (iStageClear == 1)
             {
-                textStageClear[iStage].GetComponent<Text>().text = "★★★";
+                textStageClear[iButton].GetComponent<Text>().text = "★★★";
                 Debug.Log("レベル "+ iLevel + ", ステージ" + iNowStage + " クリア済");
             }
             else
             {
-                textStageClear[iStage].GetComponent<Text>().text = string.Empty;
+                textStageClear[iButton].GetComponent<Text>().text = string.Empty;
             }
 
             iStageFlag = 0;
             // ボタン有効化フラグの設定
-            chooseable[iStage] = false;
+            chooseable[iButton] = false;
             
             // Only stage 1 of each level is open without a cleared stage before it, and that holds
             // only on page 1.
-            if (iStage == 0 && iNowStage == 1)
+            if (iButton == 0 && iNowStage == 1)
             {
                 iStageFlag = 1;
-                chooseable[iStage] = true;
+                chooseable[iButton] = true;
             }
             else
             {
@@ -167,18 +167,18 @@ public class SelectManager : MonoBehaviour
                 if (iStageClear == 1)
                 {
                     iStageFlag = 1;
-                    chooseable[iStage] = true;
+                    chooseable[iButton] = true;
                 }
             }
             
             
             if (iStageFlag == 1)
             {
-                buttonStageSelect[iStage].GetComponent<Image>().sprite = buttonEnable;
+                buttonStageSelect[iButton].GetComponent<Image>().sprite = buttonEnable;
             }
             else
             {
-                buttonStageSelect[iStage].GetComponent<Image>().sprite = buttonDisable;
+                buttonStageSelect[iButton].GetComponent<Image>().sprite = buttonDisable;
             }
         }
     }
