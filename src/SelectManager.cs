@@ -126,9 +126,9 @@ public class SelectManager : MonoBehaviour
 
             // ステージ数を表示
             textStageSelect[iButton].GetComponent<Text>().text = (((iPage-1) * STAGE_PERPAGE) + iButton + 1).ToString();
-            string temp = ("CLEAR_" +iLevel.ToString("D2") + "_" + iNowStage.ToString("D3"));
+            string clearKey = ("CLEAR_" +iLevel.ToString("D2") + "_" + iNowStage.ToString("D3"));
 
-            Debug.Log("String:"+ temp);
+            Debug.Log("String:"+ clearKey);
 
             // クリア状態を表示
 
